@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight;
-using InvoiceSetup.Core.Settings.SettingData;
+using static InvoiceSetup.Core.Settings.SettingData;
 
 namespace InvoiceSetup.UI.ViewModel.DispObj
 {

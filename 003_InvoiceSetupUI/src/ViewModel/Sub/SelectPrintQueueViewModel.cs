@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Threading;
 using InvoiceSetup.Core.PrinterDriver;
 using System.Linq;
-using InvoiceSetup.Core.Extensions;
 
 namespace InvoiceSetup.UI.ViewModel.Sub
 {

@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using InvoiceSetup.Core.FirmUpdate;
 using InvoiceSetup.Core.PrinterDriver;
-using InvoiceSetup.Core.Settings.SettingData;
+using static InvoiceSetup.Core.Settings.SettingData;
 using InvoiceSetup.UI.ViewModel.DispObj;
 using System.Threading.Tasks;
 
@@ -148,13 +148,13 @@ namespace InvoiceSetup.UI.ViewModel.Sub
             // unknown port type yields three nulls.
             switch (SetupInformationContainer.SelectedPrintQueue.PortType)
             {
-                case PrintQueueExpand.PortTypes.PortName:
+                case PrintQueueExpand.PortTypes.NodeName:
                     return (SetupInformationContainer.SelectedPrintQueue.PortEntity, null, null);
 
                 case PrintQueueExpand.PortTypes.IPAddress:
                     return (null, SetupInformationContainer.SelectedPrintQueue.PortEntity, null);
 
-                case PrintQueueExpand.PortTypes.USBInstance:
+                case PrintQueueExpand.PortTypes.USB:
                     return (null, null, SetupInformationContainer.SelectedPrintQueue.PortEntity);
                 default:
                     return (null, null, null);
