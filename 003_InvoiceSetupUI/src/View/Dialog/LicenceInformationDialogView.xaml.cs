@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace InvoiceSetup.UI.View.Dialog
+{
+    public partial class LicenceInformationDialogView : Window
+    {
+        public LicenceInformationDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace InvoiceSetup.UI.View.Dialog
+{
+    public partial class PaperImageDialogView : Window
+    {
+        public PaperImageDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}
