@@ -93,9 +93,9 @@ namespace InvoiceSetup.Core.PrinterDriver
 					bool bResult = true;
 					foreach(var productCode in productCodes)
 					{
-						// After the first failure, && short-circuits, so the remaining products
-						// are not uninstalled.
-						bResult = bResult && WindowsInstaller.Uninstall(productCode, WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_NONE) == NativeMethods.ERROR_SUCCESS;
+						// Every product is uninstalled even after a failure; the result is false
+						// if any one of them failed.
+						bResult = WindowsInstaller.Uninstall(productCode, WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_NONE) == NativeMethods.ERROR_SUCCESS && bResult;
 					}
 
 					return bResult;
@@ -117,11 +117,11 @@ namespace InvoiceSetup.Core.PrinterDriver
 			{
 				for (var count = RETRY_LOOP_COUNT; count > 0; --count)
 				{
-					// Except compares PrintQueueExpand by reference, and every call builds new
-					// objects, so matching queues already present are never excluded. Any queue
-					// using the driver counts as added.
+					// Queues present before the install are excluded by queue name, so only a queue
+					// the package added counts.
 					var addedMyDriverQueue = PrintQueueManager.GetSupportedPrintQueues(settingData.StandardDriversData, settingData.InvoiceDriversData)
-						.Except(beforeQueues).FirstOrDefault(e => string.Equals(e.PrintQueue.QueueDriver.Name, driverName, StringComparison.OrdinalIgnoreCase));
+						.Where(e => beforeQueues.Any(b => string.Equals(b.PrintQueue.Name, e.PrintQueue.Name, StringComparison.OrdinalIgnoreCase)) == false)
+						.FirstOrDefault(e => string.Equals(e.PrintQueue.QueueDriver.Name, driverName, StringComparison.OrdinalIgnoreCase));
 					if (addedMyDriverQueue != null)
 					{
 						addedQueue = addedMyDriverQueue;

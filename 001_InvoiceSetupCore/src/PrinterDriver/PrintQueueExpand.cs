@@ -48,9 +48,9 @@ namespace InvoiceSetup.Core.PrinterDriver
 			try
 			{
 				// Scans every TCP/IP port through WMI on each call. Any WMI failure returns null.
-				var objPrintSearch = new ManagementObjectSearcher("SELECT * FROM Win32_TCPIPPrinterPort");
-
-				foreach (ManagementObject queue in objPrintSearch.Get())
+				using (var objPrintSearch = new ManagementObjectSearcher("SELECT * FROM Win32_TCPIPPrinterPort"))
+				using (var queues = objPrintSearch.Get())
+				foreach (ManagementObject queue in queues)
 				{
 					if (string.Equals(queue["Name"].ToString(), portName, StringComparison.OrdinalIgnoreCase))
 					{
