@@ -35,8 +35,13 @@ namespace InvoiceSetup.PrinterDriverControl
             if (queues == null)
                 return false;
 
-            // Queue names are compared without regard to case.
-            return queues.Any(c => string.Equals(c.Name, queueName, StringComparison.OrdinalIgnoreCase));
+            // Queue names are compared without regard to case. The queues are disposed after the
+            // check, since deletion polls this repeatedly.
+            var exists = queues.Any(c => string.Equals(c.Name, queueName, StringComparison.OrdinalIgnoreCase));
+            foreach (var queue in queues)
+                queue.Dispose();
+
+            return exists;
         }
 
         public static async Task<bool> DeletePrintQueue(string queueName)
@@ -118,7 +123,8 @@ namespace InvoiceSetup.PrinterDriverControl
             {
                 try
                 {
-                    uint maxSize = 1000;
+                    // The size is the string's bytes in UTF-16 with its terminating null.
+                    uint maxSize = (uint)((value.Length + 1) * sizeof(char));
                     retVal = NativeMethods.SetPrinterData(printerHandle, valueName, NativeMethods.REG_SZ, value, maxSize) == NativeMethods.ERROR_SUCCESS;
                 }
                 catch { }
