@@ -89,6 +89,11 @@ namespace InvoiceSetup.Tests
             MoveTo<SelectPaperSizeViewModel>();
             main.CenterTransitionButtonCommand.Execute(null);
             Assert.Single(main.SetupInformationContainer.InstallTargetDrivers);
+
+            // Loading the view again rebuilds the list unticked, so Next is off again.
+            MoveTo<SelectPaperSizeViewModel>();
+            paperSize.ViewLoadedCommand.Execute(null);
+            Assert.False(main.CenterTransitionButtonCommand.CanExecute(null));
         }
 
         [Fact]

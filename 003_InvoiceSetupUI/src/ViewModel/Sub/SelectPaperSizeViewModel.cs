@@ -206,6 +206,9 @@ namespace InvoiceSetup.UI.ViewModel.Sub
                 info.PropertyChanged += OnPaperSizeDispObjPropertyChanged;
                 PaperSizeDispObjCollection.Add(info);
             }
+
+            // The rebuilt list starts unticked, so Next follows it rather than the old ticks.
+            CenterTransitionButton.IsEnabled = PaperSizeDispObjCollection.Any(o => o.IsSelected);
         }
 
         /// <summary>

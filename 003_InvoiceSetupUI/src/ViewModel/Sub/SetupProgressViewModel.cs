@@ -231,6 +231,7 @@ namespace InvoiceSetup.UI.ViewModel.Sub
                         if (!PrintQueueManager.SetDeviceName(msiInstallResult.printQueueExpand.PrintQueue.Name, SetupInformationContainer.SelectedPrintQueue.DeviceName))
                         {
                             //失敗
+                            driverSetupResult = false;
                         }
 
                     }
@@ -245,8 +246,8 @@ namespace InvoiceSetup.UI.ViewModel.Sub
                 }
             }
 
-            // True only when every driver removed its related package and installed. A failed
-            // SetDeviceName does not change it.
+            // True only when every driver removed its related package, installed and had its
+            // device name set.
             return driverSetupResult;
         }
 
