@@ -124,8 +124,8 @@ namespace InvoiceSetup.PrinterDriverControl
                 try
                 {
                     // The size is the string's bytes in UTF-16 with its terminating null.
-                    uint maxSize = (uint)((value.Length + 1) * sizeof(char));
-                    retVal = NativeMethods.SetPrinterData(printerHandle, valueName, NativeMethods.REG_SZ, value, maxSize) == NativeMethods.ERROR_SUCCESS;
+                    uint dataSize = (uint)((value.Length + 1) * sizeof(char));
+                    retVal = NativeMethods.SetPrinterData(printerHandle, valueName, NativeMethods.REG_SZ, value, dataSize) == NativeMethods.ERROR_SUCCESS;
                 }
                 catch { }
                 finally

@@ -23,7 +23,7 @@ namespace InvoiceSetup.Core.PrinterDriver
 		/// Argument values are inserted into quotes without escaping, so a value containing a quote
 		/// breaks the command line. The boolean renders as "True" or "False".
 		/// </summary>
-		const string DRIVER_MSI_ARGUMENTS_DEBUG = "DRIVERNAME=\"{0}\" PRINTERNAME=\"{1}\" PORTNAME=\"{2}\" IPADDRESS=\"{3}\" USBPORT=\"{4}\" ISDEFAULTPRINTER=\"{5}\" DEVICENAME=\"{6}\"";
+		const string DRIVER_MSI_ARGUMENTS = "DRIVERNAME=\"{0}\" PRINTERNAME=\"{1}\" PORTNAME=\"{2}\" IPADDRESS=\"{3}\" USBPORT=\"{4}\" ISDEFAULTPRINTER=\"{5}\" DEVICENAME=\"{6}\"";
 		/// <summary>
 		/// Polling bounds: 20 tries 500 ms apart wait about ten seconds for the new queue to
 		/// appear.
@@ -110,7 +110,7 @@ namespace InvoiceSetup.Core.PrinterDriver
 			// Snapshot taken before installing so the new queue can be found as the difference.
 			var beforeQueues = PrintQueueManager.GetSupportedPrintQueues(settingData.StandardDriversData, settingData.InvoiceDriversData);
 
-			var ret = await Task.Run(() => WindowsInstaller.Install(msiFilePath, string.Format(DRIVER_MSI_ARGUMENTS_DEBUG, driverName, queueName, nodeName, ipAddress, usbPort, isDefaultPrinter, deviceName), WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_BASIC | WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_HIDECANCEL | WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_PROGRESSONLY));
+			var ret = await Task.Run(() => WindowsInstaller.Install(msiFilePath, string.Format(DRIVER_MSI_ARGUMENTS, driverName, queueName, nodeName, ipAddress, usbPort, isDefaultPrinter, deviceName), WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_BASIC | WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_HIDECANCEL | WindowsInstaller.INSTALLUILEVEL.INSTALLUILEVEL_PROGRESSONLY));
 
 			PrintQueueExpand addedQueue = null;
 			if (ret == NativeMethods.ERROR_SUCCESS)

@@ -30,10 +30,10 @@ namespace InvoiceSetup.Core.Settings
 		/// </summary>
 		public void Serialize(string filePath)
 		{
-			using (var sman = new StreamWriter(filePath, false, Encoding.UTF8))
+			using (var writer = new StreamWriter(filePath, false, Encoding.UTF8))
 			{
 				var jsonStr = SerializeToJson(this);
-				sman.Write(jsonStr);
+				writer.Write(jsonStr);
 			}
 		}
 
@@ -43,9 +43,9 @@ namespace InvoiceSetup.Core.Settings
 		/// </summary>
 		public static SettingRawData Deserialize(string filePath)
 		{
-			using (var sman = new StreamReader(filePath, Encoding.UTF8))
+			using (var reader = new StreamReader(filePath, Encoding.UTF8))
 			{
-				return DeserializeFromJson<SettingRawData>( sman.ReadToEnd());
+				return DeserializeFromJson<SettingRawData>( reader.ReadToEnd());
 			}
 		}
 

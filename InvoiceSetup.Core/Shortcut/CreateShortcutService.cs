@@ -39,7 +39,7 @@ namespace InvoiceSetup.Core.Shortcut
 				{
 					writer.WriteLine("[InternetShortcut]");
 					// A null or empty support URL still produces a file with an empty URL line.
-					writer.WriteLine("" + "URL=" + service.SupportWebsiteUrl);
+					writer.WriteLine("URL=" + service.SupportWebsiteUrl);
 				}
 				result = true;
 			}
