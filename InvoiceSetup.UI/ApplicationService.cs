@@ -11,9 +11,7 @@ namespace InvoiceSetup.UI
       get
       {
         // Created on first access; every later call returns that same instance.
-        ApplicationService ins = instance ?? new ApplicationService();
-        instance = ins;
-        return ins;
+        return instance = instance ?? new ApplicationService();
       }
     }
 

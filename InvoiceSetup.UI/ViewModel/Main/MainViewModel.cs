@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using InvoiceSetup.Core.Settings;
 using InvoiceSetup.UI.ViewModel.Sub;
-using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -179,19 +178,19 @@ namespace InvoiceSetup.UI.ViewModel.Main
         private void LoadSettingData()
         {
             //設定データの読み込み
-            (bool, Exception, SettingData) data = SettingManager.Instance.LoadSettingData(null, null);
+            var data = SettingManager.Instance.LoadSettingData(null, null);
 
             //読み込み失敗の際はデフォルトの設定データを作成する
-            if (data.Item1)
+            if (data.succeeded)
             {
                 // On success the loaded data replaces SettingData; on failure defaults are used,
                 // so later steps can read SettingData after this command has run.
-                SetupInformationContainer.SettingData = data.Item3;
+                SetupInformationContainer.SettingData = data.data;
             }
             else
             {
-                // The load error in Item2 is discarded here; the wizard continues with defaults
-                // and no message.
+                // The load error in data.exception is discarded here; the wizard continues with
+                // defaults and no message.
                 SetupInformationContainer.SettingData = SettingData.CreateDefaultSettingData();
             }
         }

@@ -142,9 +142,6 @@ namespace InvoiceSetup.UI.ViewModel.Sub
             // constructor never throws from here.
             try
             {
-                // このプロセスが実行されているパスを取得する
-                DirectoryInfo exeParentDir = new DirectoryInfo(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
-
                 //開こうとしたライセンス文字列のパス
                 string targetLicenseFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "license.txt");
 
